@@ -5,15 +5,7 @@ using IwbZero.Auditing;
 using Abp.Auditing;
 using IwbZero.Runtime.Session;
 using Abp.Web.Mvc.Authorization;
-using IwbZero.Report;
-using WePlatform.BaseSystem;
-using WePlatform.BaseSystem.Dto;
 using WePlatform.BaseSystem.Query;
-using IwbZero.Authorization.Base.Users;
-using IwbZero.Authorization.Base.Systems;
-using WePlatform.SceneEngine;
-using WePlatform.SceneEngine.Query;
-using Abp.Extensions;
 using Abp.Runtime.Caching;
 using System.Threading.Tasks;
 

@@ -8,16 +8,12 @@ using IwbZero.Auditing;
 using Abp.Auditing;
 using IwbZero.Runtime.Session;
 using Abp.Web.Mvc.Authorization;
-using IwbZero.MultiTenancy;
 using IwbZero.ToolCommon.FileHelpers;
 using System;
-using System.Data.Entity.Core;
-using WePlatform.BaseSystem;
 using Abp.Domain.Repositories;
 using Abp.UI;
 using Abp.Notifications;
 using Abp;
-using Abp.Json;
 using Abp.Web.Models;
 
 namespace WePlatform.Controllers

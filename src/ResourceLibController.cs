@@ -39,8 +39,7 @@ namespace WePlatform.Controllers
             ViewBag.Environment = await QueryApp.GetEnvironmentSelectStr();
             ViewBag.SceneType = await QueryApp.GetSceneTypeStr();
             ViewBag.BehaviorType =await QueryApp.GetBehaviorScoreTypeStr();
-            // This call is not awaited, so its return value is stored as it is.
-            ViewBag.BehaviorType2 = QueryApp.GetBehaviorNonEvolutionTypeStr();
+            ViewBag.BehaviorType2 = await QueryApp.GetBehaviorNonEvolutionTypeStr();
             ViewBag.GuideType =await QueryApp.GetGuideTypeSelectStr();
             return View();
         }

@@ -1,4 +1,3 @@
-using Abp.Extensions;
 using Abp.Web.Mvc.Authorization;
 using IwbZero.ToolCommon.LogHelpers;
 using System;

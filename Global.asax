@@ -1,0 +1,1 @@
+<%@ Application Inherits="WePlatform.MvcApplication" Language="C#" %>
