@@ -19,7 +19,7 @@ namespace WePlatform.Localization
             _directoryPath = directoryPath;
         }
 
-        public IDictionary<string, ILocalizationDictionary> Dictionaries { get; } = new Dictionary<string, ILocalizationDictionary>();
+        public IDictionary<string, LocalizationDictionary> Dictionaries { get; } = new Dictionary<string, LocalizationDictionary>();
 
         public void Initialize(string sourceName)
         {

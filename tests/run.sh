@@ -46,7 +46,7 @@ check "profile" '[ $(get $B/Home/UserProfile | grep -cE "admin|Admin Zhang|admin
 get -o /dev/null -d "RealName=New Name&EmailAddress=new@example.com&PhoneNumber=139" $B/Home/UpdateUserProfile
 check "update profile" '[ "$(db -c "SELECT \"Name\" || \"EmailAddress\" || \"PhoneNumber\" FROM \"User\" WHERE \"Id\" = 1")" = "New Namenew@example.com139" ]'
 png=iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mNk+M9QDwADhgGAWjR9awAAAABJRU5ErkJggg==
-mkdir -p Download/UserAvatar && touch Download/UserAvatar/old.png
+rm -rf Download/UserAvatar Logs && mkdir -p Download/UserAvatar && touch Download/UserAvatar/old.png
 get -o /dev/null --data-urlencode "Avatar=data:image/png;base64,$png" $B/Home/UpdateAvatar
 check "avatar" '[ -s Download/UserAvatar/1@@admin.png ] && [ ! -e Download/UserAvatar/1@admin.png ] && [ ! -e Download/UserAvatar/old.png ] &&
   [ "$(db -c "SELECT \"ImagePath\" FROM \"User\" WHERE \"Id\" = 1")" = /Download/UserAvatar/1@@admin.png ]'

@@ -8,12 +8,7 @@ using Abp.Localization.Sources;
 
 namespace Abp.Localization.Dictionaries
 {
-    public interface ILocalizationDictionary : IDictionary<string, string>
-    {
-        string CultureName { get; }
-    }
-
-    public class LocalizationDictionary : Dictionary<string, string>, ILocalizationDictionary
+    public class LocalizationDictionary : Dictionary<string, string>
     {
         public LocalizationDictionary(string cultureName)
         {
@@ -25,13 +20,13 @@ namespace Abp.Localization.Dictionaries
 
     public interface ILocalizationDictionaryProvider
     {
-        IDictionary<string, ILocalizationDictionary> Dictionaries { get; }
+        IDictionary<string, LocalizationDictionary> Dictionaries { get; }
         void Initialize(string sourceName);
     }
 
     public interface IDictionaryBasedLocalizationSource : ILocalizationSource
     {
-        void Extend(ILocalizationDictionary dictionary);
+        void Extend(LocalizationDictionary dictionary);
     }
 
     public class DictionaryBasedLocalizationSource : IDictionaryBasedLocalizationSource
@@ -58,7 +53,7 @@ namespace Abp.Localization.Dictionaries
             }
         }
 
-        public void Extend(ILocalizationDictionary dictionary)
+        public void Extend(LocalizationDictionary dictionary)
         {
             if (!_dictionaries.TryGetValue(dictionary.CultureName, out var existing))
             {
