@@ -126,8 +126,9 @@ namespace WePlatform.Controllers
                 user.ImagePath = url;
             }
             await UserRepository.UpdateAsync(user);
-            // The old picture is deleted only after the new path is saved.
-            if (!string.IsNullOrEmpty(oldUrl))
+            // The old picture is deleted only after the new path is saved, and not when the new
+            // picture was saved over it.
+            if (!string.IsNullOrEmpty(oldUrl) && oldUrl != url)
             {
                 FileUpload.DeleteFile(oldUrl);
             }

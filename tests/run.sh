@@ -50,6 +50,8 @@ rm -rf Download/UserAvatar Logs && mkdir -p Download/UserAvatar && touch Downloa
 get -o /dev/null --data-urlencode "Avatar=data:image/png;base64,$png" $B/Home/UpdateAvatar
 check "avatar" '[ -s Download/UserAvatar/1@@admin.png ] && [ ! -e Download/UserAvatar/1@admin.png ] && [ ! -e Download/UserAvatar/old.png ] &&
   [ "$(db -c "SELECT \"ImagePath\" FROM \"User\" WHERE \"Id\" = 1")" = /Download/UserAvatar/1@@admin.png ]'
+get -o /dev/null --data-urlencode "Avatar=data:image/png;base64,$png" $B/Home/UpdateAvatar
+check "second avatar" '[ -s Download/UserAvatar/1@@admin.png ]'
 check "bad avatar" 'get -d Avatar=bm90IGFuIGltYWdl $B/Home/UpdateAvatar | grep -q "\"Success\":false.*修改头像"'
 check "notice" '[ $(get $B/Home/T/hello) = ok ] && [ "$(db -c "SELECT count(*) FROM \"Notice\" WHERE \"TenantId\" = 1 AND \"UserId\" = 4 AND \"Message\" = '"'hello'"' AND \"Severity\" = 1")" = 1 ]'
 sed -i 's/欢迎使用/Welcome back/' $X
