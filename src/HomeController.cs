@@ -142,20 +142,20 @@ namespace WePlatform.Controllers
         {
 
         }
-        public UserProfileViewModel(IIwbSession model)
+        public UserProfileViewModel(IIwbSession session)
         {
             // With no session or no signed-in user the model stays empty and UserId is 0.
-            if (model == null || !model.UserId.HasValue)
+            if (session == null || !session.UserId.HasValue)
             {
                 return;
             }
 
-            UserId = model.UserId.GetValueOrDefault();
-            UserName = model.UserName;
-            RealName = model.RealName;
-            EmailAddress = model.EmailAddress;
-            PhoneNumber = model.PhoneNumber;
-            ImagePath = model.AvatarImagePath;
+            UserId = session.UserId.GetValueOrDefault();
+            UserName = session.UserName;
+            RealName = session.RealName;
+            EmailAddress = session.EmailAddress;
+            PhoneNumber = session.PhoneNumber;
+            ImagePath = session.AvatarImagePath;
         }
 
         public long UserId { get; set; }
