@@ -109,11 +109,11 @@ namespace WePlatform.Controllers
             // The compressed copy uses "@@", for example "7@@alice", so it never overwrites the
             // raw upload.
             string newUrl = url.Replace(fileName, $"{AbpSession.UserId}@@{AbpSession.UserName}");
-            string oldImageUrl = AppDomain.CurrentDomain.BaseDirectory + url;
-            string newImageUrl = AppDomain.CurrentDomain.BaseDirectory + newUrl;
+            string rawImagePath = AppDomain.CurrentDomain.BaseDirectory + url;
+            string newImagePath = AppDomain.CurrentDomain.BaseDirectory + newUrl;
             // Quality 90 and size 300 are passed to the compressor; if it fails, the raw upload is
             // kept as the avatar.
-            if (FileUpload.CompressImage(oldImageUrl, newImageUrl, 90, 300, true))
+            if (FileUpload.CompressImage(rawImagePath, newImagePath, 90, 300, true))
             {
                 user.ImagePath = newUrl;
                 // After a successful compression the raw upload is deleted and the compressed path
