@@ -51,7 +51,7 @@ namespace IwbZero.ToolCommon.FileHelpers
                 {
                     var encoder = ImageCodecInfo.GetImageEncoders().First(c => c.FormatID == ImageFormat.Jpeg.Guid);
                     var parameters = new EncoderParameters(1);
-                    parameters.Param[0] = new EncoderParameter(Encoder.Quality, (long)quality);
+                    parameters.Param[0] = new EncoderParameter(Encoder.Quality, quality);
                     image.Save(target, encoder, parameters);
                 }
                 if (new FileInfo(target).Length <= size * 1024L)
